@@ -79,6 +79,7 @@ namespace Sample
 
             TouchPanel.EnabledGestures = GestureType.Tap;
             Components.Add(new GamerServicesComponent(this));
+            Components.Add(new KeyboardPad(this));
 
             base.Initialize();
         }
