@@ -766,17 +766,17 @@ namespace Sample
             otherBlocks.Add(new Sprite(textures[67], new Vector2(449, 245 + 62)));
             otherBlocks.Add(new Sprite(textures[75], new Vector2(3241, 225 + 160)));
 
-            // Duplicate names give a weighted draw: OctoG 3 in 9, Blob 2 in 9, and each of the
+            // Duplicate names give a weighted draw: OctaG 3 in 9, Blob 2 in 9, and each of the
             // others 1 in 9.
             cardNames.Add("Blob");
-            cardNames.Add("OctoG");
-            cardNames.Add("OctoB");
+            cardNames.Add("OctaG");
+            cardNames.Add("OctaB");
             cardNames.Add("Shock");
             cardNames.Add("Blud");
             cardNames.Add("Storm");
-            cardNames.Add("OctoG");
+            cardNames.Add("OctaG");
             cardNames.Add("Blob");
-            cardNames.Add("OctoG");
+            cardNames.Add("OctaG");
 
             //blocks Steps of 34
             //LONG

@@ -197,8 +197,8 @@ namespace Sample
                             this.leave = false;
                         }
                     }
-                    else if ((currentPad.IsButtonUp(Buttons.DPadDown) && prevPad.IsButtonDown(Buttons.DPadDown))
-                        || (currentPad.IsButtonUp(Buttons.DPadRight) && prevPad.IsButtonDown(Buttons.DPadRight)))
+                    else if ((currentPad.IsButtonUp(Buttons.DPadUp) && prevPad.IsButtonDown(Buttons.DPadUp))
+                        || (currentPad.IsButtonUp(Buttons.DPadLeft) && prevPad.IsButtonDown(Buttons.DPadLeft)))
                     {
                         if (!yesLeave)
                         {
@@ -206,8 +206,8 @@ namespace Sample
                             soundBank.PlayCue("move");
                         }
                     }
-                    else if ((currentPad.IsButtonUp(Buttons.DPadUp) && prevPad.IsButtonDown(Buttons.DPadUp))
-                        || (currentPad.IsButtonUp(Buttons.DPadLeft) && prevPad.IsButtonDown(Buttons.DPadLeft)))
+                    else if ((currentPad.IsButtonUp(Buttons.DPadDown) && prevPad.IsButtonDown(Buttons.DPadDown))
+                        || (currentPad.IsButtonUp(Buttons.DPadRight) && prevPad.IsButtonDown(Buttons.DPadRight)))
                     {
                         if (yesLeave)
                         {
@@ -218,7 +218,7 @@ namespace Sample
                 }
                 else
                 {
-                    if (currentPad.IsButtonDown(Buttons.DPadRight) || currentPad.IsButtonDown(Buttons.DPadDown))
+                    if (currentPad.IsButtonDown(Buttons.DPadLeft) || currentPad.IsButtonDown(Buttons.DPadUp))
                     {
                         if (!jump)
                         {
@@ -257,7 +257,7 @@ namespace Sample
                                 if (position.X < 7)
                                 {
                                     leave = true;
-                                    position.X -= 6;
+                                    position.X += 6;
                                     superX--;
                                 }
                             }
@@ -268,7 +268,7 @@ namespace Sample
                             flip = SpriteEffects.FlipHorizontally;
                         }
                     }
-                    else if (currentPad.IsButtonDown(Buttons.DPadLeft) || currentPad.IsButtonDown(Buttons.DPadUp))
+                    else if (currentPad.IsButtonDown(Buttons.DPadRight) || currentPad.IsButtonDown(Buttons.DPadDown))
                     {
                         if (!jump)
                         {
