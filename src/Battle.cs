@@ -188,15 +188,15 @@ namespace Sample
                     soundBank.PlayCue("card");
                     numSelected++;
                 }
-                // The search moves right past empty slots. Index 5 means it ran off a full
-                // five-card hand, and the original selection is restored.
+                // The search moves right past empty slots. Index 5, or the end of a shorter
+                // hand, means it ran off the end, and the original selection is restored.
                 while (numSelected != 5 && hand[numSelected] == null)
                 {
                     numSelected++;
-                    if (numSelected == 5)
+                    if (numSelected == 5 || hand.Count == numSelected)
                         break;
                 }
-                if (numSelected == 5)
+                if (numSelected == 5 || hand.Count == numSelected)
                     numSelected = selected;
             }
             else if (currentState.IsButtonDown(Buttons.A) && prevPad.IsButtonUp(Buttons.A))
@@ -490,8 +490,7 @@ namespace Sample
                 enemy = new Enemy(monsterCards.Vine());
             else if (area.Equals("Mountain"))
             {
-                // Next(0, 10) never yields 10, so the last branch here is never taken.
-                rnd = rndGen.Next(0, 10);
+                rnd = rndGen.Next(0, 11);
                 if (rnd == 0)
                     enemy = new Enemy(monsterCards.Yelo());
                 else if (rnd == 1)

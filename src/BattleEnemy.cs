@@ -121,8 +121,8 @@ namespace Sample
                 (pad.IsButtonDown(Buttons.DPadRight) && prevPad.IsButtonUp(Buttons.DPadRight) && winBattle == false && lostBattle == false))
             {
                 int temp = numSelected;
-                // Stepping right skips empty slots. Slot 5 means no card is selected, which is why
-                // the loop treats 5 as the end even if the hand is longer.
+                // Stepping right skips empty slots. Slot 5, or the end of a shorter hand, means no
+                // card is selected, which is why the loop treats either as the end.
                 if (numSelected < hand.Count - 1)
                 {
                     soundBank.PlayCue("card");
@@ -131,10 +131,10 @@ namespace Sample
                 while (numSelected != 5 && hand[numSelected] == null)
                 {
                     numSelected++;
-                    if (numSelected == 5)
+                    if (numSelected == 5 || hand.Count == numSelected)
                         break;
                 }
-                if (numSelected == 5)
+                if (numSelected == 5 || hand.Count == numSelected)
                     numSelected = temp;
             }
             else if (pad.IsButtonDown(Buttons.A) && prevPad.IsButtonUp(Buttons.A))

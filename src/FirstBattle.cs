@@ -153,17 +153,17 @@ namespace Sample
                     // skips over blank cards
                     while (numSelected != 5 && hand[numSelected] == null)
                     {
-                        // Walks right past empty slots; slot index 5 is treated as past the end of
-                        // the hand.
+                        // Walks right past empty slots; slot index 5, or the end of a shorter
+                        // hand, is treated as past the end of the hand.
                         numSelected++;
 
-                        if (numSelected == 5)
+                        if (numSelected == 5 || hand.Count == numSelected)
                         {
                             break;
                         }
                     }
 
-                    if (numSelected == 5)
+                    if (numSelected == 5 || hand.Count == numSelected)
                         numSelected = prevSelected;
                 }
 
