@@ -2,68 +2,115 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-// One window and one sound device at a time.
+// One game, and one script at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Sample.Tests
 {
     /// <summary>
-    /// Runs the real Game1 and, after each of its updates, one step of a test's script; the
-    /// script presses keys through the game's own KeyboardPad. The game ends with the script, and
-    /// an exception from either is thrown to the test.
+    /// Runs the real Game1 for the whole test run (MonoGame cannot start a second game in one
+    /// process) and, after each of its updates, one step of the current test's script; scripts
+    /// press keys through the game's own KeyboardPad. Each script begins on the title menu, with
+    /// a new map behind it.
     /// </summary>
     class Harness : GameComponent
     {
-        readonly IEnumerator<bool> script;
+        static Harness running;
+        static Exception crash;
+        public static readonly string Saves = Path.Combine(Path.GetTempPath(), "saves-" + Guid.NewGuid());
+
+        volatile IEnumerator<bool> script;
         Exception error;
+        readonly AutoResetEvent done = new AutoResetEvent(false);
 
         public Game1 Game1 { get; }
 
-        Harness(Game1 game, Func<Harness, IEnumerable<bool>> script)
+        Harness(Game1 game)
             : base(game)
         {
             Game1 = game;
             UpdateOrder = 1; // after the pad stand-in has read the keyboard
-            this.script = script(this).GetEnumerator();
         }
 
         /// <summary>
-        /// Plays a script in a new game, with saves in a folder of its own and trial mode on
-        /// unless the script's test switches it off.
+        /// Plays a script in the running game, trial mode on unless the test switches it off.
         /// </summary>
         public static void Play(Func<Harness, IEnumerable<bool>> script, bool trial = true)
         {
-            string saves = Path.Combine(Path.GetTempPath(), "saves-" + Guid.NewGuid());
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", saves);
+            if (running == null)
+                Start();
             Guide.SimulateTrialMode = trial;
-            Harness harness;
-            using (Game1 game = new Game1())
+            Harness h = running;
+            h.error = null;
+            h.script = All(h.Reset(), script(h)).GetEnumerator();
+            if (!h.done.WaitOne(TimeSpan.FromMinutes(3)))
+                throw new TimeoutException("The script did not finish");
+            if (crash != null)
+                throw new Exception("The game failed", crash);
+            if (h.error != null)
+                throw new Exception("The script failed", h.error);
+        }
+
+        static void Start()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Saves);
+            ManualResetEvent started = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
             {
-                harness = new Harness(game, script);
-                game.Components.Add(harness);
-                game.Run();
-            }
-            if (harness.error != null)
-                throw new Exception("The game or the script failed", harness.error);
+                try
+                {
+                    Game1 game = new Game1();
+                    running = new Harness(game);
+                    game.Components.Add(running);
+                    game.IsFixedTimeStep = false;
+                    started.Set();
+                    game.Run();
+                }
+                catch (Exception e)
+                {
+                    crash = e;
+                    running?.done.Set();
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            started.WaitOne();
         }
 
         public override void Update(GameTime gameTime)
         {
+            IEnumerator<bool> current = script;
+            if (current == null)
+                return;
             try
             {
-                if (!script.MoveNext())
-                    Game.Exit();
+                if (current.MoveNext())
+                    return;
             }
             catch (Exception e)
             {
                 error = e;
-                Game.Exit();
             }
+            Pad.Press(new KeyboardState());
+            script = null;
+            done.Set();
+        }
+
+        /// <summary>Back to the title menu, with a new map, as Quit does.</summary>
+        IEnumerable<bool> Reset()
+        {
+            if (!Get<bool>(Game1, "isTitle"))
+            {
+                Set(Map, "endGame", true);
+                foreach (bool f in Until(() => Get<bool>(Game1, "isTitle"))) yield return f;
+            }
+            foreach (bool f in Title()) yield return f;
         }
 
         public static T Get<T>(object target, string field)
@@ -79,6 +126,11 @@ namespace Sample.Tests
         public Map Map
         {
             get { return Get<Map>(Game1, "map"); }
+        }
+
+        public Meadow Level
+        {
+            get { return Get<Meadow>(Map, "level"); }
         }
 
         public MonsterCards MC
@@ -97,7 +149,7 @@ namespace Sample.Tests
             }
         }
 
-        /// <summary>Holds the keys' buttons down for a frame, then lets them go for one.</summary>
+        /// <summary>Holds the keys' buttons down for two frames, then lets them go for two.</summary>
         public IEnumerable<bool> Press(params Keys[] keys)
         {
             Pad.Press(new KeyboardState(keys));
@@ -108,8 +160,20 @@ namespace Sample.Tests
             yield return true;
         }
 
+        /// <summary>Holds the keys' buttons down for the given frames.</summary>
+        public IEnumerable<bool> Hold(int frames, params Keys[] keys)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                Pad.Press(new KeyboardState(keys));
+                yield return true;
+            }
+            Pad.Press(new KeyboardState());
+            yield return true;
+        }
+
         /// <summary>Waits, a frame at a time, until the condition holds.</summary>
-        public IEnumerable<bool> Until(Func<bool> condition, int frames = 2000)
+        public IEnumerable<bool> Until(Func<bool> condition, int frames = 3000)
         {
             for (int i = 0; !condition(); i++)
             {
@@ -131,12 +195,47 @@ namespace Sample.Tests
             return Until(() => Get<bool>(Game1, "isTitle") && Get<int>(Game1, "delay") == 20);
         }
 
-        /// <summary>From the title menu: New game, and through the opening talk to the map.</summary>
+        /// <summary>From the title menu: New game, which opens in the town's opening talk.</summary>
         public IEnumerable<bool> NewGame()
         {
-            foreach (bool f in Title()) yield return f;
             foreach (bool f in Press(Keys.Z)) yield return f;
             foreach (bool f in Until(() => !Get<bool>(Game1, "isTitle"))) yield return f;
+        }
+
+        /// <summary>Pages through the opening talk in town, which then leaves for the map.</summary>
+        public IEnumerable<bool> TownTalk()
+        {
+            foreach (bool f in Until(() => Get<int>(Level, "x2") == 100)) yield return f;
+            foreach (bool f in Press(Keys.Z)) yield return f;
+            foreach (bool f in Press(Keys.Z)) yield return f;
+        }
+
+        /// <summary>True while the world map waits for input, with no fade, move or panel.</summary>
+        public bool MapIdle()
+        {
+            Map map = Map;
+            return !map.PLAYINGLEVEL && !Get<bool>(map, "inbattle") && !Get<bool>(map, "battleIntro")
+                && Get<int>(map, "transitionColor") == 0 && !Get<bool>(map, "transitionGoing")
+                && Get<int>(map, "indieTextX") >= 154 && !Get<bool>(map, "newArea")
+                && !Get<bool>(map, "moving") && !Get<bool>(map, "movingBack");
+        }
+
+        /// <summary>A new game, through the opening talk and the welcome panel to the idle map.</summary>
+        public IEnumerable<bool> ToMap()
+        {
+            foreach (bool f in NewGame()) yield return f;
+            foreach (bool f in TownTalk()) yield return f;
+            foreach (bool f in Until(MapIdle)) yield return f;
+            foreach (bool f in Press(Keys.Enter)) yield return f;
+            foreach (bool f in Press(Keys.Z)) yield return f;
+        }
+
+        /// <summary>Runs the steps one after the other.</summary>
+        public static IEnumerable<bool> All(params IEnumerable<bool>[] steps)
+        {
+            foreach (IEnumerable<bool> step in steps)
+                foreach (bool f in step)
+                    yield return f;
         }
     }
 }
