@@ -190,7 +190,7 @@ namespace Sample
         {
             // atkIcon is the shake on the enemy after the player's hit. It counts 1 to 10 and sets
             // offsets on even steps. When it finishes, either the win is declared or the enemy's
-            // counterattack card starts to drop.
+            // counterattack card starts to drop, unless the player died paying the card's cost.
             if (atkIcon != 0)
                 atkIcon++;
             if (atkIcon > 10)
@@ -200,7 +200,7 @@ namespace Sample
                 {
                     winBattle = true;
                 }
-                else
+                else if (player.Health > 0)
                 {
                     enemyCard = getEnemyCard();
                     // The enemy card starts above the screen at -150 and falls 6 per frame. This
