@@ -45,6 +45,8 @@ namespace Sample.Tests
         {
             if (running == null)
                 Start();
+            if (crash != null)
+                throw new Exception("The game failed in an earlier test", crash);
             Guide.SimulateTrialMode = trial;
             Harness h = running;
             h.error = null;
@@ -228,6 +230,32 @@ namespace Sample.Tests
             foreach (bool f in Until(MapIdle)) yield return f;
             foreach (bool f in Press(Keys.Enter)) yield return f;
             foreach (bool f in Press(Keys.Z)) yield return f;
+        }
+
+        /// <summary>From the idle map: picks an area as the map's cursor would and enters it with A.</summary>
+        public IEnumerable<bool> Enter(int area)
+        {
+            Set(Map, "numberSelected", area);
+            foreach (bool f in Press(Keys.Z)) yield return f;
+            foreach (bool f in Until(() => Map.PLAYINGLEVEL && Get<int>(Map, "transitionColor") == 0)) yield return f;
+        }
+
+        /// <summary>The map's battle, once its stripes have opened and it takes input.</summary>
+        public IEnumerable<bool> InBattle()
+        {
+            return Until(() => Get<bool>(Map, "inbattle") && !Get<bool>(Map, "battleIntro"));
+        }
+
+        public Battle Battle
+        {
+            get { return Get<Battle>(Map, "battle"); }
+        }
+
+        /// <summary>A battle built as Map builds it, with the game's own content.</summary>
+        public Battle NewBattle(string area)
+        {
+            return new Battle(Map.thePlayer, Get<Microsoft.Xna.Framework.Graphics.Texture2D[]>(Game1, "allTexs"), area, PlayerIndex.One,
+                new Random(), MC, Get<Microsoft.Xna.Framework.Audio.SoundBank>(Game1, "soundBank"), 0, 5, false);
         }
 
         /// <summary>Runs the steps one after the other.</summary>
