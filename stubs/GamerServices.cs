@@ -11,10 +11,14 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
         }
 
-        // With nobody able to sign in, a sign-in pane closes again on the next update.
+        bool shown;
+
+        // Nobody can sign in, so a sign-in pane closes on the update after the one that showed it.
         public override void Update(GameTime gameTime)
         {
-            Guide.IsVisible = false;
+            if (shown)
+                Guide.IsVisible = false;
+            shown = Guide.IsVisible;
         }
     }
 

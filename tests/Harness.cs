@@ -99,7 +99,7 @@ namespace Sample.Tests
             {
                 error = e;
             }
-            Pad.Press(new KeyboardState());
+            PadStandIn.Press(new KeyboardState());
             script = null;
             done.Set();
         }
@@ -140,7 +140,7 @@ namespace Sample.Tests
             get { return Get<MonsterCards>(Game1, "MC"); }
         }
 
-        KeyboardPad Pad
+        KeyboardPad PadStandIn
         {
             get
             {
@@ -154,12 +154,18 @@ namespace Sample.Tests
         /// <summary>Holds the keys' buttons down for two frames, then lets them go for two.</summary>
         public IEnumerable<bool> Press(params Keys[] keys)
         {
-            Pad.Press(new KeyboardState(keys));
+            PadStandIn.Press(new KeyboardState(keys));
             yield return true;
             yield return true;
-            Pad.Press(new KeyboardState());
+            PadStandIn.Press(new KeyboardState());
             yield return true;
             yield return true;
+        }
+
+        /// <summary>Sets the pad from the keys for the coming frame.</summary>
+        public void Pad(params Keys[] keys)
+        {
+            PadStandIn.Press(new KeyboardState(keys));
         }
 
         /// <summary>Holds the keys' buttons down for the given frames.</summary>
@@ -167,10 +173,10 @@ namespace Sample.Tests
         {
             for (int i = 0; i < frames; i++)
             {
-                Pad.Press(new KeyboardState(keys));
+                PadStandIn.Press(new KeyboardState(keys));
                 yield return true;
             }
-            Pad.Press(new KeyboardState());
+            PadStandIn.Press(new KeyboardState());
             yield return true;
         }
 
@@ -235,9 +241,11 @@ namespace Sample.Tests
         /// <summary>From the idle map: picks an area as the map's cursor would and enters it with A.</summary>
         public IEnumerable<bool> Enter(int area)
         {
+            foreach (bool f in Wait(2)) yield return f;
             Set(Map, "numberSelected", area);
             foreach (bool f in Press(Keys.Z)) yield return f;
             foreach (bool f in Until(() => Map.PLAYINGLEVEL && Get<int>(Map, "transitionColor") == 0)) yield return f;
+            foreach (bool f in Wait(2)) yield return f;
         }
 
         /// <summary>The map's battle, once its stripes have opened and it takes input.</summary>
