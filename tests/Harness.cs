@@ -113,6 +113,10 @@ namespace Sample.Tests
                 foreach (bool f in Until(() => Get<bool>(Game1, "isTitle"))) yield return f;
             }
             foreach (bool f in Title()) yield return f;
+            if (Get<bool>(Game1, "DATANOTFOUND"))
+                foreach (bool f in Press(Keys.Z)) yield return f;
+            while (Get<int>(Game1, "numSelect") != 0)
+                foreach (bool f in Press(Keys.Up)) yield return f;
         }
 
         public static T Get<T>(object target, string field)
