@@ -7,7 +7,7 @@ namespace Sample.Tests
     public class AreaTests
     {
         // The Meadow, past its run-in, without the first visit's tutorial.
-        static IEnumerable<bool> Meadow(Harness h)
+        internal static IEnumerable<bool> Meadow(Harness h)
         {
             foreach (bool f in h.ToMap()) yield return f;
             h.Map.NEWPLAYING = false;
@@ -85,19 +85,13 @@ namespace Sample.Tests
                 // Start pauses: Status and back, Resume, then Quit to the title.
                 foreach (bool f in h.Press(Keys.Enter)) yield return f;
                 Assert.True(Harness.Get<bool>(level, "menu"));
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 Assert.True(Harness.Get<bool>(level, "PLAYERSTATUS"));
                 foreach (bool f in h.Press(Keys.X)) yield return f;
                 Assert.False(Harness.Get<bool>(level, "PLAYERSTATUS"));
-                foreach (bool f in h.Press(Keys.Up)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Up, Keys.Z)) yield return f;
                 Assert.False(Harness.Get<bool>(level, "menu"));
-                foreach (bool f in h.Press(Keys.Enter)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Enter, Keys.Down, Keys.Down, Keys.Z, Keys.Z)) yield return f;
                 foreach (bool f in h.Until(() => Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
             }
         }

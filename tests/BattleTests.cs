@@ -92,11 +92,8 @@ namespace Sample.Tests
 
             IEnumerable<bool> Script(Harness h)
             {
-                foreach (bool f in h.ToMap()) yield return f;
-                h.Map.NEWPLAYING = false;
-                foreach (bool f in h.Enter(1)) yield return f;
+                foreach (bool f in AreaTests.Meadow(h)) yield return f;
                 Meadow level = h.Level;
-                foreach (bool f in h.Until(() => !level.Character.RunIn)) yield return f;
 
                 // X fades into the dimension, where the first steps meet the first battle.
                 foreach (bool f in h.Press(Keys.C)) yield return f;
@@ -206,16 +203,12 @@ namespace Sample.Tests
                 foreach (bool f in h.Until(() => Harness.Get<int>(h.Level, "x2") == 100)) yield return f;
                 foreach (bool f in h.Press(Keys.Z)) yield return f;
                 foreach (bool f in h.Until(() => Harness.Get<int>(h.Level, "x2") == 800 && Harness.Get<int>(h.Level, "x") == 50)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Down, Keys.Down, Keys.Z)) yield return f;
                 foreach (bool f in h.Until(h.MapIdle)) yield return f;
                 h.Map.thePlayer.Lvl = 4;
                 foreach (bool f in MeadowBattle(h)) yield return f;
                 foreach (bool f in LoseByTax(h)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 foreach (bool f in h.Until(() => Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
             }
         }
@@ -271,9 +264,7 @@ namespace Sample.Tests
                 foreach (bool f in ShortHand(h, Keys.Right)) yield return f;
                 Assert.Equal("Battle", h.Battle.GetType().Name);
 
-                Harness.Set(h.Map, "endGame", true);
-                foreach (bool f in h.Until(() => Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
-                foreach (bool f in h.Title()) yield return f;
+                foreach (bool f in h.Quit()) yield return f;
                 foreach (bool f in h.ToMap()) yield return f;
                 h.Map.thePlayer.Wins = 1;
                 foreach (bool f in CastleBattle(h)) yield return f;

@@ -54,18 +54,15 @@ namespace Sample.Tests
                 foreach (bool f in h.Until(() => Harness.Get<int>(castle, "x") == 50)) yield return f;
 
                 // Deck and shop open and close; Exit goes back to the map.
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 Assert.True(Harness.Get<bool>(castle, "manageingDeck"));
                 foreach (bool f in h.Press(Keys.X)) yield return f;
                 Assert.False(Harness.Get<bool>(castle, "manageingDeck"));
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 Assert.True(Harness.Get<bool>(castle, "isShop"));
                 foreach (bool f in h.Press(Keys.X)) yield return f;
                 Assert.False(Harness.Get<bool>(castle, "isShop"));
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 foreach (bool f in h.Until(h.MapIdle)) yield return f;
             }
         }

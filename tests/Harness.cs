@@ -107,12 +107,7 @@ namespace Sample.Tests
         /// <summary>Back to the title menu, with a new map, as Quit does.</summary>
         IEnumerable<bool> Reset()
         {
-            if (!Get<bool>(Game1, "isTitle"))
-            {
-                Set(Map, "endGame", true);
-                foreach (bool f in Until(() => Get<bool>(Game1, "isTitle"))) yield return f;
-            }
-            foreach (bool f in Title()) yield return f;
+            foreach (bool f in Get<bool>(Game1, "isTitle") ? Title() : Quit()) yield return f;
             if (Get<bool>(Game1, "DATANOTFOUND"))
                 foreach (bool f in Press(Keys.Z)) yield return f;
             while (Get<int>(Game1, "numSelect") != 0)
@@ -172,6 +167,14 @@ namespace Sample.Tests
             PadStandIn.Press(new KeyboardState(keys));
         }
 
+        /// <summary>Presses the keys' buttons one after the other.</summary>
+        public IEnumerable<bool> Presses(params Keys[] keys)
+        {
+            foreach (Keys key in keys)
+                foreach (bool f in Press(key))
+                    yield return f;
+        }
+
         /// <summary>Holds the keys' buttons down for the given frames.</summary>
         public IEnumerable<bool> Hold(int frames, params Keys[] keys)
         {
@@ -205,6 +208,14 @@ namespace Sample.Tests
         public IEnumerable<bool> Title()
         {
             return Until(() => Get<bool>(Game1, "isTitle") && Get<int>(Game1, "delay") == 20);
+        }
+
+        /// <summary>Quits the map as its pause menu does, and waits for the title menu.</summary>
+        public IEnumerable<bool> Quit()
+        {
+            Set(Map, "endGame", true);
+            foreach (bool f in Until(() => Get<bool>(Game1, "isTitle"))) yield return f;
+            foreach (bool f in Title()) yield return f;
         }
 
         /// <summary>From the title menu: New game, which opens in the town's opening talk.</summary>

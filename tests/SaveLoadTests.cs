@@ -10,8 +10,7 @@ namespace Sample.Tests
     {
         static IEnumerable<bool> Load(Harness h)
         {
-            foreach (bool f in h.Press(Keys.Down)) yield return f;
-            foreach (bool f in h.Press(Keys.Z)) yield return f;
+            foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
             foreach (bool f in h.Wait(5)) yield return f;
         }
 
@@ -50,9 +49,7 @@ namespace Sample.Tests
                 h.Game1.SAVEDATA();
 
                 // Back to the title, and Load from its menu into a new map.
-                Harness.Set(saved, "endGame", true);
-                foreach (bool f in h.Until(() => Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
-                foreach (bool f in h.Title()) yield return f;
+                foreach (bool f in h.Quit()) yield return f;
                 foreach (bool f in Load(h)) yield return f;
                 foreach (bool f in h.Until(() => !Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
 
@@ -113,22 +110,17 @@ namespace Sample.Tests
                 map.thePlayer.Zen = 4321;
                 foreach (bool f in h.Press(Keys.Enter)) yield return f;
                 Assert.True(Harness.Get<bool>(map, "menu"));
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Down, Keys.Z)) yield return f;
                 Assert.True(map.SaveComp);
                 string[] files = Directory.GetFiles(Harness.Saves, "*", SearchOption.AllDirectories);
                 Assert.Contains("4321", File.ReadAllLines(Assert.Single(files)));
                 foreach (bool f in h.Press(Keys.Z)) yield return f;
                 Assert.False(map.SaveComp);
 
-                foreach (bool f in h.Press(Keys.Up)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Up, Keys.Z)) yield return f;
                 Assert.False(Harness.Get<bool>(map, "menu"));
 
-                foreach (bool f in h.Press(Keys.Enter)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Down)) yield return f;
-                foreach (bool f in h.Press(Keys.Z)) yield return f;
+                foreach (bool f in h.Presses(Keys.Enter, Keys.Down, Keys.Down, Keys.Z)) yield return f;
                 foreach (bool f in h.Until(() => Harness.Get<bool>(h.Game1, "isTitle"))) yield return f;
             }
         }
