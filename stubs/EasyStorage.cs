@@ -19,8 +19,6 @@ namespace EasyStorage
 
     public enum SaveDeviceEventResponse
     {
-        Nothing,
-        Prompt,
         Force
     }
 
