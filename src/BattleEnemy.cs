@@ -103,11 +103,8 @@ namespace Sample
 
                 // Stepping left skips empty slots. If every slot to the left is empty, the index
                 // walks past 0 to -1 and the selection goes back to where it was.
-                if (numSelected > 0 && hand[numSelected - 1] != null)
-                {
-                    soundBank.PlayCue("card");
+                if (numSelected > 0)
                     numSelected--;
-                }
                 while (hand[numSelected] == null)
                 {
                     numSelected--;
@@ -116,6 +113,8 @@ namespace Sample
                 }
                 if (numSelected == -1)
                     numSelected = temp;
+                else if (numSelected != temp)
+                    soundBank.PlayCue("card");
             }
             else if ((pad.IsButtonDown(Buttons.B) && prevPad.IsButtonUp(Buttons.B) && winBattle == false && lostBattle == false) ||
                 (pad.IsButtonDown(Buttons.DPadRight) && prevPad.IsButtonUp(Buttons.DPadRight) && winBattle == false && lostBattle == false))

@@ -113,12 +113,9 @@ namespace Sample
                     // Kept so the selection can be restored if stepping left finds no card.
                     int prevSelected = numSelected;
 
-                    // decrement numSelected if greater than 0 and the preceding card is not null
-                    if (numSelected > 0 && hand[numSelected - 1] != null)
-                    {
-                        soundBank.PlayCue("card");
+                    // decrement numSelected if greater than 0
+                    if (numSelected > 0)
                         numSelected--;
-                    }
 
                     // skips over blank cards
                     while (hand[numSelected] == null)
@@ -135,6 +132,8 @@ namespace Sample
 
                     if (numSelected == -1)
                         numSelected = prevSelected;
+                    else if (numSelected != prevSelected)
+                        soundBank.PlayCue("card");
                 }
 
                 // left stick pushed right moves card selector to the right

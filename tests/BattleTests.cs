@@ -109,6 +109,8 @@ namespace Sample.Tests
                 for (int i = 0; i < 5; i++)
                     foreach (bool f in h.Press(Keys.Z)) yield return f;
                 Assert.Equal(6, Harness.Get<int>(battle, "display"));
+                // Its cursor moves on the left stick.
+                foreach (bool f in ShortHand(h, Keys.L, Keys.J)) yield return f;
                 Player player = h.Map.thePlayer;
                 foreach (bool f in Win(h)) yield return f;
                 Assert.Equal(1, player.Wins);
@@ -250,7 +252,7 @@ namespace Sample.Tests
         }
 
         [Fact]
-        public void MovingRightInAShortHandStaysOnTheLastCard()
+        public void TheCursorStopsAtAShortHandsEndAndSkipsEmptySlots()
         {
             Harness.Play(Script);
 
@@ -261,7 +263,7 @@ namespace Sample.Tests
                 // A random battle in the Meadow, and the castle's first rival.
                 player.Wins = 1;
                 foreach (bool f in MeadowBattle(h)) yield return f;
-                foreach (bool f in ShortHand(h, Keys.Right)) yield return f;
+                foreach (bool f in ShortHand(h, Keys.Right, Keys.Left)) yield return f;
                 Assert.Equal("Battle", h.Battle.GetType().Name);
 
                 foreach (bool f in h.Quit()) yield return f;
@@ -269,12 +271,13 @@ namespace Sample.Tests
                 h.Map.thePlayer.Wins = 1;
                 foreach (bool f in CastleBattle(h)) yield return f;
                 Assert.IsType<BattleEnemy>(h.Battle);
-                foreach (bool f in ShortHand(h, Keys.Right)) yield return f;
+                foreach (bool f in ShortHand(h, Keys.Right, Keys.Left)) yield return f;
             }
         }
 
-        // The deck has run out: the hand holds one card and an empty slot after it.
-        static IEnumerable<bool> ShortHand(Harness h, Keys right)
+        // The deck has run out: the hand holds one card and an empty slot after it. Right stays
+        // on the card; from a card put after the gap, left skips the gap.
+        static IEnumerable<bool> ShortHand(Harness h, Keys right, Keys left)
         {
             Battle battle = h.Battle;
             List<Card> hand = Harness.Get<List<Card>>(battle, "hand");
@@ -282,6 +285,10 @@ namespace Sample.Tests
             hand.Add(null);
             Harness.Set(battle, "numSelected", 0);
             foreach (bool f in h.Press(right)) yield return f;
+            Assert.Equal(0, Harness.Get<int>(battle, "numSelected"));
+            hand.Add(hand[0]);
+            Harness.Set(battle, "numSelected", 2);
+            foreach (bool f in h.Press(left)) yield return f;
             Assert.Equal(0, Harness.Get<int>(battle, "numSelected"));
         }
 
