@@ -184,12 +184,10 @@ namespace Sample
             {
                 int selected = numSelected;
                 if (numSelected < hand.Count - 1)
-                {
-                    soundBank.PlayCue("card");
                     numSelected++;
-                }
                 // The search moves right past empty slots. Index 5, or the end of a shorter
-                // hand, means it ran off the end, and the original selection is restored.
+                // hand, means it ran off the end, and the original selection is restored with no
+                // sound.
                 while (numSelected != 5 && hand[numSelected] == null)
                 {
                     numSelected++;
@@ -198,6 +196,8 @@ namespace Sample
                 }
                 if (numSelected == 5 || hand.Count == numSelected)
                     numSelected = selected;
+                else if (numSelected != selected)
+                    soundBank.PlayCue("card");
             }
             else if (currentState.IsButtonDown(Buttons.A) && prevPad.IsButtonUp(Buttons.A))
             {

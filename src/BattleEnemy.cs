@@ -123,10 +123,7 @@ namespace Sample
                 // Stepping right skips empty slots. Slot 5, or the end of a shorter hand, means no
                 // card is selected, which is why the loop treats either as the end.
                 if (numSelected < hand.Count - 1)
-                {
-                    soundBank.PlayCue("card");
                     numSelected++;
-                }
                 while (numSelected != 5 && hand[numSelected] == null)
                 {
                     numSelected++;
@@ -135,6 +132,8 @@ namespace Sample
                 }
                 if (numSelected == 5 || hand.Count == numSelected)
                     numSelected = temp;
+                else if (numSelected != temp)
+                    soundBank.PlayCue("card");
             }
             else if (pad.IsButtonDown(Buttons.A) && prevPad.IsButtonUp(Buttons.A))
             {

@@ -144,10 +144,7 @@ namespace Sample
 
                     // increment numSelected if a card exists to the right
                     if (numSelected < hand.Count - 1)
-                    {
-                        soundBank.PlayCue("card");
                         numSelected++;
-                    }
 
                     // skips over blank cards
                     while (numSelected != 5 && hand[numSelected] == null)
@@ -164,6 +161,8 @@ namespace Sample
 
                     if (numSelected == 5 || hand.Count == numSelected)
                         numSelected = prevSelected;
+                    else if (numSelected != prevSelected)
+                        soundBank.PlayCue("card");
                 }
 
                 // handles confirming choice
