@@ -463,6 +463,11 @@ namespace Sample
                     Rectangle middleRect = new Rectangle(((int)otherBlocks[x].X) + 5, (int)otherBlocks[x].Y,
                        otherBlocks[x].Texture.Width - 10, otherBlocks[x].Texture.Height - 33);
 
+                    // Landing uses the feet strip, as on the gate blocks, so a block the body meets
+                    // from below or from the side is not stood on.
+                    player1 = new Rectangle((int)character.X + 30, (int)character.Y + character.Texture.Height - 1,
+                        58, 10);
+
                     if (middleRect.Intersects(player1) && character.fall || middleRect.Intersects(player1) && !character.Jump)
                     {
                         for (int i = x; i > -1; i--)
@@ -505,6 +510,9 @@ namespace Sample
                     if (!character.Jump)
                         bottomRect = new Rectangle((int)otherBlocks[x].X, (int)otherBlocks[x].Y + 4,
                         otherBlocks[x].Texture.Width, otherBlocks[x].Texture.Height);
+
+                    player1 = new Rectangle((int)character.X + 30, (int)character.Y,
+                        58, character.Texture.Height);
 
                     if (bottomRect.Intersects(player1))
                     {

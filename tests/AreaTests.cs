@@ -50,7 +50,7 @@ namespace Sample.Tests
         }
 
         [Fact]
-        public void EveryBeachPickupIsACardOfTheCatalogue()
+        public void EveryBeachPickupIsACardOfTheCatalogueAndAJumpUnderItsLowBlockComesDown()
         {
             Harness.Play(Script);
 
@@ -62,6 +62,16 @@ namespace Sample.Tests
                 Assert.Equal(9, names.Count);
                 foreach (string name in names)
                     Assert.Equal(name, h.MC.FindCard(name).Name);
+
+                // A jump under the low block by the start comes back down, and the walk goes on.
+                Character hero = h.Level.Character;
+                foreach (bool f in h.Until(() => !hero.RunIn)) yield return f;
+                foreach (bool f in h.Hold(14, Keys.Right)) yield return f;
+                foreach (bool f in h.Hold(30, Keys.Z)) yield return f;
+                foreach (bool f in h.Until(() => !hero.Jump)) yield return f;
+                float x = hero.MapPositionX;
+                foreach (bool f in h.Hold(10, Keys.Right)) yield return f;
+                Assert.True(hero.MapPositionX < x);
             }
         }
 
