@@ -89,8 +89,8 @@ namespace Sample
         public override void Update(GameTime gameTime)
         {
             // After a death the city banner slides in every frame, even while the dialog panel is
-            // up.
-            if (dead)
+            // up, and goes on once the grandfather is back in place if the talk ended first.
+            if (dead || x == 50)
             {
                 if (x3 != 50)
                     x3 += 10;
