@@ -110,11 +110,10 @@ namespace Sample
 
         public virtual void Draw(SpriteBatch spriteBatch, Color color, float scale)
         {
-            // Recomputes an unscaled center here, so it ignores the scaled center kept by the
-            // scaled Update.
-            Vector2 pos = new Vector2(this.position.X + texture.Width / 2, position.Y + texture.Height / 2);
+            // Draws at the scaled center kept by the scaled Update, so the top-left corner lands on
+            // position.
             // Origin is divided by scale; this assumes the origin was scaled by the scaled Update.
-            spriteBatch.Draw(texture, pos, null, color, rotation, origin / scale, scale, SpriteEffects.None, 0f);
+            spriteBatch.Draw(texture, center, null, color, rotation, origin / scale, scale, SpriteEffects.None, 0f);
         }
     }
 }
