@@ -53,10 +53,10 @@ namespace Sample
         private int jumpCount = 0;
 
         /// <summary>
-        /// Index into leaves of the matching leaf last landed on; read when animationCount reaches
-        /// 10 to award points and remove that leaf.
+        /// The leaf last landed on, if it matched; read when animationCount reaches 10 to award
+        /// points and remove that leaf, if it is still in the list.
         /// </summary>
-        private int x = 0;
+        private Leaf x;
         private bool drawA = false;
         private bool drawB = false;
         private bool drawX = false;
@@ -159,12 +159,10 @@ namespace Sample
                 else if (animationCount == 10 && jumpedYet)
                 {
                     velocity.Y += 7;
-                    if (!gameOver)
+                    if (!gameOver && leaves.Contains(x))
                     {
-                        // Relies on x still indexing the same leaf; leaves removed earlier in the
-                        // list since landing would shift it.
-                        pointGain.Add(new Point(allTexs, leaves[x].Position));
-                        leaves.RemoveAt(x);
+                        pointGain.Add(new Point(allTexs, x.Position));
+                        leaves.Remove(x);
                     }
 
                     count = 0;
@@ -324,7 +322,7 @@ namespace Sample
                         else if (color == leaves[i].getColorNum)
                         {
                             animationCount = 0;
-                            x = i;
+                            x = leaves[i];
 
                         }
                         else
@@ -335,6 +333,7 @@ namespace Sample
                             }
 
                             count++;
+                            x = null;
 
                         }
 

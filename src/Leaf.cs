@@ -42,6 +42,7 @@ namespace Sample
             color = rndGen.Next(0, 4);
 
             colorLeaf = color;
+            texture = tex[colorLeaf * 4];
 
             if (color == 1)
                 color = 2;
