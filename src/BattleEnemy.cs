@@ -80,7 +80,7 @@ namespace Sample
             // counts down by 5 per frame until something else sets -100.
             if (enemyTransparency != 255 && enemyTransparency != -100)
                 enemyTransparency -= 5;
-            // The game-over overlay counts up by 5 per frame from the first step (260 after
+            // The game-over overlay counts up by 5 per frame from the first step (-95 after
             // losing) and stops only at 255 or -100. The start value and the step must keep it
             // landing on one of those two stops.
             if (gameOverTransition != 255 && gameOverTransition != -100)

@@ -740,9 +740,8 @@ namespace Sample
                                 sharedSaveDevice.PromptForDevice();
                             }
                             buttonPressed = true;
-                            // Breaking here skips the copy of pad states at the end, so the
-                            // previous states stay one frame older until the menu reads input
-                            // again.
+                            // Breaking here leaves only the loop over the pads; the copy of
+                            // pad states below still runs, so this release is not read again.
                             break;
                         }
                         else if (numSelect == 1)
