@@ -247,34 +247,34 @@ namespace Sample
                 {
                     if (aboutToBattle)
                     {
-                        spriteBatch.Draw(textures[86], new Rectangle((int)x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "This looks like it'll be fun! Good Luck!", new Vector2((float)(15 + x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.Draw(textures[86], new Rectangle(x2, 177, 600, 381), Color.White);
+                        spriteBatch.DrawString(MC.Font, "This looks like it'll be fun! Good Luck!", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "", new Vector2(15 + x2, 489), Color.White);
                     }
                     else
                     {
-                        spriteBatch.Draw(textures[86], new Rectangle((int)x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "WOW! That was great. I think you got a shot at", new Vector2((float)(15+x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "winning this. Good luck in the Semi-Finals. Here", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "take this Tox card.", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.Draw(textures[86], new Rectangle(x2, 177, 600, 381), Color.White);
+                        spriteBatch.DrawString(MC.Font, "WOW! That was great. I think you got a shot at", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "winning this. Good luck in the Semi-Finals. Here", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "take this Tox card.", new Vector2(15 + x2, 489), Color.White);
                     }
                 }
                 else if (battleCharNum == 1)
                 {
                     if (aboutToBattle)
                     {
-                        spriteBatch.Draw(textures[87], new Rectangle((int)x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "I've heard alot about you. I don't think a rookie", new Vector2((float)(15 + x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "like you will be able to keep up with me.", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.Draw(textures[87], new Rectangle(x2, 177, 600, 381), Color.White);
+                        spriteBatch.DrawString(MC.Font, "I've heard alot about you. I don't think a rookie", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "like you will be able to keep up with me.", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "", new Vector2(15 + x2, 489), Color.White);
                     }
                     else
                     {
                         spriteBatch.Draw(textures[87], new Rectangle(x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "Hmmm... Looks like I underestimated you. You", new Vector2((float)(15 + x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "fought well. Good Luck in the Finals. Here take", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "this Orc Card.", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.DrawString(MC.Font, "Hmmm... Looks like I underestimated you. You", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "fought well. Good Luck in the Finals. Here take", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "this Orc Card.", new Vector2(15 + x2, 489), Color.White);
                     }
                 }
                 else if (battleCharNum == 2)
@@ -282,22 +282,22 @@ namespace Sample
                     if (aboutToBattle)
                     {
                         spriteBatch.Draw(textures[85], new Rectangle(x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "WHAT?!?! How could you make it this far. Haha", new Vector2((float)(15 + x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "this is way to0 easy. You're done for.", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.DrawString(MC.Font, "WHAT?!?! How could you make it this far. Haha", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "this is way to0 easy. You're done for.", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "", new Vector2(15 + x2, 489), Color.White);
                     }
                     else
                     {
                         spriteBatch.Draw(textures[85], new Rectangle(x2, 177, 600, 381), Color.White);
-                        spriteBatch.DrawString(MC.Font, "How could I be beaten!!! Oh well I guess. Don't", new Vector2((float)(15 + x2), 433), Color.White);
-                        spriteBatch.DrawString(MC.Font, "let our island down. Here take this Horn card.", new Vector2((float)(15 + x2), 461), Color.White);
-                        spriteBatch.DrawString(MC.Font, "I'll take you down next time.", new Vector2((float)(15 + x2), 489), Color.White);
+                        spriteBatch.DrawString(MC.Font, "How could I be beaten!!! Oh well I guess. Don't", new Vector2(15 + x2, 433), Color.White);
+                        spriteBatch.DrawString(MC.Font, "let our island down. Here take this Horn card.", new Vector2(15 + x2, 461), Color.White);
+                        spriteBatch.DrawString(MC.Font, "I'll take you down next time.", new Vector2(15 + x2, 489), Color.White);
                     }
                 }
             }
 
             if(playCredits || playCreditsNOEXIT)
-                spriteBatch.Draw(textures[89], new Rectangle(0, (int)creditsY, 800, 2000),Color.White);
+                spriteBatch.Draw(textures[89], new Rectangle(0, creditsY, 800, 2000),Color.White);
         }
     }
 }
