@@ -327,8 +327,6 @@ namespace Sample
                 key.X -= (prevCharMap.X - character.MapPosition.X);
                 key.Update(gameTime);
 
-                Rectangle prevBlock = new Rectangle(0, 0, 0, 0);
-
                 for (int x = 0; x < removeSprites.Count; x++)
                 {
                     //Update removeSprites!
@@ -443,11 +441,6 @@ namespace Sample
                         }
                     }
                 }
-
-                // Rebuilt because the gate block loop left player1 pointing at the last box it
-                // used.
-                player1 = new Rectangle((int)character.X + 30, (int)character.Y,
-                        58, character.Texture.Height);
 
                 for (int x = 0; x < otherBlocks.Count; x++)
                 {

@@ -788,7 +788,6 @@ namespace Sample
         /// </summary>
         public void SAVEDATA()
         {
-            FileAction action = null; 
             // Waits for any earlier storage work before starting a new save; this blocks the game
             // thread.
             while (saveDevice.IsBusy)
@@ -798,7 +797,7 @@ namespace Sample
             if (saveDevice.IsReady)
             {
                 saveDevice.SaveAsync(
-                        "IndiemonCardAdventureData", "IndiemonCardAdventureFile.txt", (action = stream =>
+                        "IndiemonCardAdventureData", "IndiemonCardAdventureFile.txt", stream =>
                         {
                             using (StreamWriter writer = new StreamWriter(stream))
                             {
@@ -845,8 +844,7 @@ namespace Sample
                                     writer.WriteLine(map.thePlayer.BoxCards[i].Name);
                                 }
                             }
-                        })
-                        );
+                        });
             }
             // Waits until the async save finishes so the caller can report completion right after.
             while (saveDevice.IsBusy)
@@ -887,8 +885,7 @@ namespace Sample
                 // Check to see whether the save exists.
                 if (saveDevice.FileExists("IndiemonCardAdventureData", "IndiemonCardAdventureFile.txt"))
                 {
-                    FileAction action = null; 
-                    saveDevice.Load("IndiemonCardAdventureData", "IndiemonCardAdventureFile.txt", (action = stream =>
+                    saveDevice.Load("IndiemonCardAdventureData", "IndiemonCardAdventureFile.txt", stream =>
                     {
                         using (StreamReader reader = new StreamReader(stream))
                         {
@@ -962,7 +959,7 @@ namespace Sample
 
                            
                         }
-                    }));
+                    });
                 }
                 else
                     DATANOTFOUND = true;

@@ -74,7 +74,6 @@ namespace Sample
             this.songs = songs;
             this.font = font;
             this.index = index;
-            GamePadState pad = GamePad.GetState(index);
 
             player = new Player();
 
