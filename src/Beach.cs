@@ -46,8 +46,8 @@ namespace Sample
         bool[] waterLeft = new bool[3];
 
         public Beach(Texture2D[] textures, PlayerIndex index, Player player, MonsterCards MC,
-            bool item, SoundBank soundBank, bool whatever)
-            : base(textures, index, player, MC, item, soundBank, whatever)
+            bool item, SoundBank soundBank, bool playingFirstTime)
+            : base(textures, index, player, MC, item, soundBank, playingFirstTime)
         {
             // All three layers start at X = -20, the right end of their range. Only Y differs,
             // which stacks the waves.

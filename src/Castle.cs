@@ -31,8 +31,8 @@ namespace Sample
         int creditsY = 600;
         private GamePadState prevPad;
 
-        public Castle(Texture2D[] textures, PlayerIndex index, Player player, SpriteFont font, MonsterCards allCards, int shopList, SoundBank soundBank, int battleCharNum, bool whatever)
-            : base(textures, index, player, allCards, false, soundBank, whatever)
+        public Castle(Texture2D[] textures, PlayerIndex index, Player player, SpriteFont font, MonsterCards allCards, int shopList, SoundBank soundBank, int battleCharNum, bool playingFirstTime)
+            : base(textures, index, player, allCards, false, soundBank, playingFirstTime)
         {
             this.battleCharNum = battleCharNum;
             this.soundBank = soundBank;

@@ -17,8 +17,8 @@ namespace Sample
         Sprite key;
         Sprite itemPic;
         GamePadState prevPad;
-        public Forest(Texture2D[] textures, PlayerIndex index, Player player, MonsterCards MC, bool item, SoundBank soundBank, bool foundtheStone, bool whatever)
-            : base(textures, index, player, MC, item, soundBank, whatever)
+        public Forest(Texture2D[] textures, PlayerIndex index, Player player, MonsterCards MC, bool item, SoundBank soundBank, bool foundtheStone, bool playingFirstTime)
+            : base(textures, index, player, MC, item, soundBank, playingFirstTime)
         {
             prevPad = GamePad.GetState(index);
             // The item is placed only if the player has neither the item nor the stone. Otherwise

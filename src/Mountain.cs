@@ -24,8 +24,8 @@ namespace Sample
         bool talkingTime = false;
         List<Sprite> removeSprites = new List<Sprite>();
 
-        public Mountain(Texture2D[] textures, PlayerIndex index, Player player, MonsterCards MC, bool item, SoundBank soundBank, bool firstTimePlayed, bool whatever)
-            : base(textures, index, player, MC, item, soundBank, whatever)
+        public Mountain(Texture2D[] textures, PlayerIndex index, Player player, MonsterCards MC, bool item, SoundBank soundBank, bool firstTimePlayed, bool playingFirstTime)
+            : base(textures, index, player, MC, item, soundBank, playingFirstTime)
         {
             // These assignments repeat fields the base constructor was also given, so this level's
             // own textures, index and first-visit flag are the ones that stay in effect.

@@ -44,8 +44,8 @@ namespace Sample
 
         bool dead;
 
-        public Town(Texture2D[] textures, PlayerIndex index, Player player, SpriteFont font, MonsterCards allCards, SoundBank soundBank, bool[] areasUnlocked, bool beginAdventure, bool beatBeach, bool wonGame, bool item, bool alreadyTalk, bool dead, bool whatever)
-            : base(textures, index, player, allCards, false, soundBank, whatever)
+        public Town(Texture2D[] textures, PlayerIndex index, Player player, SpriteFont font, MonsterCards allCards, SoundBank soundBank, bool[] areasUnlocked, bool beginAdventure, bool beatBeach, bool wonGame, bool item, bool alreadyTalk, bool dead, bool playingFirstTime)
+            : base(textures, index, player, allCards, false, soundBank, playingFirstTime)
         {
             
             // A dead player opens straight into the grandfather's rescue line, skipping the menus.
