@@ -91,8 +91,8 @@ namespace Sample
                     character.Update(gameTime, dimension);
                     // This is the character's body box: 30 pixels in from its sprite's X and 58
                     // wide. All pickups and the sign check use this same box.
-                    Rectangle source = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
-                    if (source.Intersects(new Rectangle((int)signs[0].X-17, (int)signs[0].Y-43, 110, 100)))
+                    Rectangle charRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                    if (charRect.Intersects(new Rectangle((int)signs[0].X-17, (int)signs[0].Y-43, 110, 100)))
                     {
                         signsShow[0] = true;
                     }
@@ -108,11 +108,11 @@ namespace Sample
                     if (Guide.IsVisible)menu = true;
                     if (!bossSpirit.Defeated)
                     {
-                        Rectangle source4 = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
-                        Rectangle sourceBOSS5 = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
+                        Rectangle playerRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                        Rectangle spirit = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
                         // Touching the boss marks it Defeated right away, which stops both this
                         // check and its drawing, and sets inBattle.
-                        if (sourceBOSS5.Intersects(source4))
+                        if (spirit.Intersects(playerRect))
                         {
                             bossSpirit.Defeated = true;
                             inBattle = true;
@@ -141,11 +141,11 @@ namespace Sample
                     // scrolling still run with a zero delta.
                     if(!menu)character.Update(gameTime, dimension);
                     bool finish = false;
-                    Rectangle source3 = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                    Rectangle charRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
                     for (int i = 0; i < cardS.Count; i++)
                     {
-                        Rectangle source5 = new Rectangle((int)cardS[i].X, (int)cardS[i].Y, 57, 59);
-                        if (source3.Intersects(source5))
+                        Rectangle pickup = new Rectangle((int)cardS[i].X, (int)cardS[i].Y, 57, 59);
+                        if (charRect.Intersects(pickup))
                         {
                             // Stepping i back keeps the card that slid into slot i from being
                             // skipped.
@@ -154,7 +154,7 @@ namespace Sample
 
                         }
                     }
-                    if (source3.Intersects(new Rectangle((int)signs[0].X - 17, (int)signs[0].Y - 43, 110, 100)))
+                    if (charRect.Intersects(new Rectangle((int)signs[0].X - 17, (int)signs[0].Y - 43, 110, 100)))
                     {
                         signsShow[0] = true;
                     }
@@ -168,8 +168,8 @@ namespace Sample
                         // drawn.
                         if (!gotKey)
                         {
-                            Rectangle source5 = new Rectangle((int)key.X, (int)key.Y, 11, 18);
-                            if (source5.Intersects(source3))
+                            Rectangle pickup = new Rectangle((int)key.X, (int)key.Y, 11, 18);
+                            if (pickup.Intersects(charRect))
                             {
                                 gotKey = true;
                                 soundBank.PlayCue("collectCard");
@@ -180,8 +180,8 @@ namespace Sample
                     // canUseItem1 is false.
                     if (!canUseItem1 && itemPic != null && !dimension)
                     {
-                        Rectangle source5 = new Rectangle((int)itemPic.X, (int)itemPic.Y, 44, 44);
-                        if (source5.Intersects(source3))
+                        Rectangle pickup = new Rectangle((int)itemPic.X, (int)itemPic.Y, 44, 44);
+                        if (pickup.Intersects(charRect))
                         {
                             foundKeyDialog = true;
                             // Setting itemPic to null removes the item for the rest of this stage.
@@ -220,16 +220,16 @@ namespace Sample
                         // This is a thin strip, 10 pixels tall, along the character's feet. It
                         // starts one pixel above the bottom edge, so it only touches the tops of
                         // platforms.
-                        source3 = new Rectangle((int)character.X + 30, (int)character.Y + character.Texture.Height - 1, 58, 10);
-                        Rectangle source27 = new Rectangle((int)removeSprites[i].X, (int)removeSprites[i].Y, removeSprites[i].Texture.Width, removeSprites[i].Texture.Height);
+                        charRect = new Rectangle((int)character.X + 30, (int)character.Y + character.Texture.Height - 1, 58, 10);
+                        Rectangle bottomRect = new Rectangle((int)removeSprites[i].X, (int)removeSprites[i].Y, removeSprites[i].Texture.Width, removeSprites[i].Texture.Height);
                         // This is the landing surface: 5 pixels in from each side and 33 pixels
                         // shorter than the sprite. A foot strip that reaches the block's side but
                         // not its top does not count as a landing.
-                        Rectangle source23 = new Rectangle((int)removeSprites[i].X+5, (int)removeSprites[i].Y, removeSprites[i].Texture.Width-10, removeSprites[i].Texture.Height - 33);
+                        Rectangle middleRect = new Rectangle((int)removeSprites[i].X+5, (int)removeSprites[i].Y, removeSprites[i].Texture.Width-10, removeSprites[i].Texture.Height - 33);
 
                         // A landing counts only when the character is falling or not jumping.
                         // While a jump is rising, the character passes up through platforms.
-                        if ((source23.Intersects(source3) && character.fall) || (source23.Intersects(source3) && !character.Jump))
+                        if ((middleRect.Intersects(charRect) && character.fall) || (middleRect.Intersects(charRect) && !character.Jump))
                         {
                             // Standing on or walking into the gate only starts its removal once
                             // the key has been collected.
@@ -260,10 +260,10 @@ namespace Sample
                         }
                         // When not jumping, the side box starts 4 pixels lower. The block the
                         // character stands on then does not register as a wall and stop walking.
-                        if(!character.Jump)source27 = new Rectangle((int)removeSprites[i].X, (int)removeSprites[i].Y + 4, removeSprites[i].Texture.Width, removeSprites[i].Texture.Height);
-                        source3 = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                        if(!character.Jump)bottomRect = new Rectangle((int)removeSprites[i].X, (int)removeSprites[i].Y + 4, removeSprites[i].Texture.Width, removeSprites[i].Texture.Height);
+                        charRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
 
-                        if (source27.Intersects(source3))
+                        if (bottomRect.Intersects(charRect))
                         {
                             if (gotKey)removeBlocks = true;
                             // This undoes the horizontal scroll in the same way, for sprites 0..i
@@ -292,15 +292,15 @@ namespace Sample
                             }
                         }
                     }
-                    source3 = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                    charRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
                     for (int i = 0; i < otherBlocks.Count; i++)
                     {
                         otherBlocks[i].Position = new Vector2(otherBlocks[i].Position.X - (pos2.X - character.MapPosition.X), otherBlocks[i].Position.Y - (pos2.Y - character.MapPosition.Y));
                         otherBlocks[i].Update(gameTime);
-                        Rectangle source27 = new Rectangle((int)otherBlocks[i].X, (int)otherBlocks[i].Y, otherBlocks[i].Texture.Width, otherBlocks[i].Texture.Height);
-                        Rectangle source23 = new Rectangle((int)otherBlocks[i].X + 5, (int)otherBlocks[i].Y, otherBlocks[i].Texture.Width - 10, otherBlocks[i].Texture.Height - 33);
+                        Rectangle bottomRect = new Rectangle((int)otherBlocks[i].X, (int)otherBlocks[i].Y, otherBlocks[i].Texture.Width, otherBlocks[i].Texture.Height);
+                        Rectangle middleRect = new Rectangle((int)otherBlocks[i].X + 5, (int)otherBlocks[i].Y, otherBlocks[i].Texture.Width - 10, otherBlocks[i].Texture.Height - 33);
 
-                        if ((source23.Intersects(source3) && character.fall) || (source23.Intersects(source3) && !character.Jump))
+                        if ((middleRect.Intersects(charRect) && character.fall) || (middleRect.Intersects(charRect) && !character.Jump))
                         {
                             // removeSprites was processed before this loop, so all of them are
                             // undone here, not just 0..i. blocks comes later, so it is left alone.
@@ -327,9 +327,9 @@ namespace Sample
                             ground = true;
                             key.Update(gameTime);
                         }
-                        if (!character.Jump)source27 = new Rectangle((int)otherBlocks[i].X, (int)otherBlocks[i].Y + 4, otherBlocks[i].Texture.Width, otherBlocks[i].Texture.Height);
+                        if (!character.Jump)bottomRect = new Rectangle((int)otherBlocks[i].X, (int)otherBlocks[i].Y + 4, otherBlocks[i].Texture.Width, otherBlocks[i].Texture.Height);
 
-                        if (source27.Intersects(source3))
+                        if (bottomRect.Intersects(charRect))
                         {
                             for (int j = i; j > -1; j--)
                             {
@@ -356,19 +356,19 @@ namespace Sample
                             }
                         }
                     }
-                    source3 = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
+                    charRect = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
                     for (int i = 0; i < blocks.Count; i++)
                     {
                         blocks[i].Position = new Vector2(blocks[i].Position.X - (pos2.X - character.MapPosition.X), blocks[i].Position.Y - (pos2.Y - character.MapPosition.Y));
                         blocks[i].Update(gameTime);
                         if (dimension)
                         {
-                            Rectangle source27 = new Rectangle((int)blocks[i].X, (int)blocks[i].Y, blocks[i].Texture.Width, blocks[i].Texture.Height);
-                            Rectangle source32 = new Rectangle((int)blocks[i].X + 5, (int)blocks[i].Y, blocks[i].Texture.Width - 10, blocks[i].Texture.Height - 33);
+                            Rectangle bottomRect = new Rectangle((int)blocks[i].X, (int)blocks[i].Y, blocks[i].Texture.Width, blocks[i].Texture.Height);
+                            Rectangle middleRect = new Rectangle((int)blocks[i].X + 5, (int)blocks[i].Y, blocks[i].Texture.Width - 10, blocks[i].Texture.Height - 33);
                             // blocks are solid only in the alternate dimension. In the normal
                             // dimension they still scroll, so they stay in place when the
                             // dimension changes.
-                            if ((source32.Intersects(source3) && character.fall) || (source32.Intersects(source3) && !character.Jump))
+                            if ((middleRect.Intersects(charRect) && character.fall) || (middleRect.Intersects(charRect) && !character.Jump))
                             {
                                 for (int j = i; j > -1; j--)
                                 {
@@ -398,9 +398,9 @@ namespace Sample
                                 key.Y = pos3.Y;
                                 key.Update(gameTime);
                             }
-                            if (!character.Jump)source27 = new Rectangle((int)blocks[i].X, (int)blocks[i].Y + 4, blocks[i].Texture.Width, blocks[i].Texture.Height);
+                            if (!character.Jump)bottomRect = new Rectangle((int)blocks[i].X, (int)blocks[i].Y + 4, blocks[i].Texture.Width, blocks[i].Texture.Height);
 
-                            if (source27.Intersects(source3))
+                            if (bottomRect.Intersects(charRect))
                             {
                                 for (int j = i; j > -1; j--)
                                 {
@@ -436,7 +436,7 @@ namespace Sample
                     // If the character is on no block and not on groundRect, this is gravity. The
                     // whole world and MapPosition move up by 4 pixels per frame, which looks like
                     // the character falling 4 pixels.
-                    if (!source3.Intersects(groundRect) && !ground)
+                    if (!charRect.Intersects(groundRect) && !ground)
                     {
                         key.Position -= new Vector2(0, 4);
                         key.Update(gameTime);

@@ -192,8 +192,8 @@ namespace Sample
                             BattleBox = new Rectangle((int)character.X + 30, (int)character.Y, 58, character.Texture.Height);
 
                             // The boss hit box is a fixed 75x75 square, not its texture size.
-                            Rectangle Noble = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
-                            if (Noble.Intersects(BattleBox))
+                            Rectangle spirit = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
+                            if (spirit.Intersects(BattleBox))
                             {
                                 bossSpirit.Defeated = true;
                                 inBattle = true;
