@@ -183,18 +183,18 @@ namespace Sample
                     menu = true;
 
                 //Check Boss Battle!
-                Rectangle rectangle, rec2;
+                Rectangle playerRect, spirit;
                 // Touching the boss starts a battle only once: Defeated is set on the first
                 // overlap. It also stops the boss from being drawn.
                 if (!bossSpirit.Defeated)
                 {
                     // The character hitbox is 58 wide, starting 30 px in from the sprite's X. The
                     // same box is used for cards, the key and blocks.
-                    rectangle = new Rectangle((int)character.X + 30, (int)character.Y,
+                    playerRect = new Rectangle((int)character.X + 30, (int)character.Y,
                    58, character.Texture.Height);
-                    rec2 = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
+                    spirit = new Rectangle((int)bossSpirit.X, (int)bossSpirit.Y, 75, 75);
 
-                    if (rec2.Intersects(rectangle))
+                    if (spirit.Intersects(playerRect))
                     {
                         bossSpirit.Defeated = true;
                         inBattle = true;
